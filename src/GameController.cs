@@ -71,6 +71,7 @@ public class GameController : MonoBehaviour {
 		GameParameters.SuperBullets = false;
 		GameParameters.Invulnerable = false;
 		GameParameters.ScoreMultiply = 1;
+		shieldEnergy.StreakCleared ();
 
 		// Game over and the quit dialog set timeScale to 0, so it must be restored or the new game
 		// would be frozen.
@@ -231,11 +232,11 @@ public class GameController : MonoBehaviour {
 
 	void HandleOnEnemyDestroyed (Vector3 position, int points, float energy) {
 		GameParameters.DestroyedEnemiesCounter++;
-		playServicesManager.UpdateEnemiesDestroyed ();
 		
 		// A zeppelin appears when this reaches exactly zero, checked once per kill.
 		bonusCountdown--;
 		GameParameters.Streak++;
+		playServicesManager.UpdateEnemiesDestroyed ();
 
 		scoreController.UpdateStreak ();
 		shieldEnergy.UpdateStreak ();

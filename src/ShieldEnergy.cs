@@ -32,7 +32,7 @@ public class ShieldEnergy : MonoBehaviour {
   }
 
   /// <summary>
-  /// Static, so the multiplier lasts across scene reloads until StreakCleared.
+  /// Static, so it outlives a scene reload; RestartGame clears it through StreakCleared.
   /// </summary>
   static int energyMultipy = 1;
 

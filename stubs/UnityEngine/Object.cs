@@ -140,7 +140,7 @@ namespace UnityEngine
 
 		public static GameObject FindGameObjectWithTag(string tag)
 		{
-			return Host.objects.Find(o => o.InScene && o.activeInHierarchy && o.tag == tag);
+			return Host.objects.FindLast(o => o.InScene && o.activeInHierarchy && o.tag == tag);
 		}
 
 		public static GameObject Find(string name)
