@@ -189,6 +189,7 @@ public class GameTests : Play
 		GameController game = StartGame();
 		KillPlanes(2);
 		EndGame();
+		Assert.Equal("1", Text("WaveNumber"));
 		Assert.Null(GameObject.Find("City"));
 		Assert.False(game.GetComponent<AudioSource>().isPlaying);
 		Assert.Equal(0, Time.timeScale);
@@ -210,16 +211,6 @@ public class GameTests : Play
 
 		PlayGamesPlatform.Instance.SignOut();
 		Assert.Contains("Leaderboard LEADERBOARD_ID: 30, 30", Output(() => Click("Leaderboard")));
-	}
-
-	static void EndGame()
-	{
-		Find<ShieldEnergy>("ShieldEnergy").UpdateEnergy(-1);
-		Wait(2);
-		ArmedPlane();
-		while (Time.timeScale > 0)
-			Step();
-		Assert.Equal("1", Text("WaveNumber"));
 	}
 
 	[Fact]

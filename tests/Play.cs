@@ -128,4 +128,15 @@ public abstract class Play : IDisposable
 		plane.transform.localPosition = new Vector3(-435, -264);
 		return plane;
 	}
+
+	// The shield drained until it goes off, then an armed plane's bomb reaches it.
+	protected static void EndGame()
+	{
+		Find<ShieldEnergy>("ShieldEnergy").UpdateEnergy(-1);
+		Wait(2);
+		ArmedPlane();
+		while (Time.timeScale > 0)
+			Step();
+		Step();
+	}
 }
