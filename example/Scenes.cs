@@ -8,7 +8,7 @@ using UnityEngine;
 /// </summary>
 public static class Scenes
 {
-	const int GAMEPLAY = 0, IGNORE_RAYCAST = 2, BUTTONS = 5;
+	const int GAMEPLAY = 0, IGNORE_RAYCAST = 2, BUTTONS = 5, BULLETS = 8;
 
 	public static void Register()
 	{
@@ -21,7 +21,10 @@ public static class Scenes
 			atlas.AddComponent<UIAtlas>();
 			Host.AddResource("Atlases/" + res + "/" + res, atlas);
 		}
+		// Bullets pass through buttons, clouds, the shield and the bomb-drop zones.
 		Physics.IgnoreLayerCollision(GAMEPLAY, BUTTONS);
+		Physics.IgnoreLayerCollision(BULLETS, BUTTONS);
+		Physics.IgnoreLayerCollision(BULLETS, IGNORE_RAYCAST);
 	}
 
 	static void Menu()
@@ -79,8 +82,10 @@ public static class Scenes
 		GameObject bomb = BombPrefab(explosion);
 		enemies.airplanePrefab = AirplanePrefab(bomb, explosion);
 		enemies.trailerPlanePrefab = TrailerPlanePrefab(bomb);
-		Box(Make("BombTrigger1", topPanel, -170, -495), 20, 520, true, IGNORE_RAYCAST);
-		Box(Make("BombTrigger2", topPanel, 170, -495), 20, 520, true, IGNORE_RAYCAST);
+		// Bomb-drop zones, thin strips on each lane, so a bomb falling from a plane never touches one.
+		for (int lane = 0; lane < 4; lane++)
+			foreach (float x in new[] { -170, 170 })
+				Box(Make("BombTrigger", topPanel, x, -ScreenParameters.GetHeightUnit() * (3 + 1.75f * lane)), 20, 10, true, IGNORE_RAYCAST);
 
 		BonusController bonuses = Make("Bonuses", topPanel, 0, 0).AddComponent<BonusController>();
 		bonuses.bonusPrefab = BonusPrefab();
@@ -97,17 +102,18 @@ public static class Scenes
 		bonusBar.doublePoints.enabled = bonusBar.invulnerable.enabled = bonusBar.superBullets.enabled = false;
 
 		// Clouds drift through four lanes; two start hidden, and the edge triggers send the next.
+		// Clouds are solid, so falling bombs pass them; the edges stand beyond where bombs fall.
 		CloudsManager clouds = Make("Clouds", root, 0, 0).AddComponent<CloudsManager>();
 		clouds.clouds = new Cloud[4];
 		for (int i = 0; i < clouds.clouds.Length; i++)
 		{
 			GameObject cloud = Make("Cloud" + (i + 1), clouds.transform, -1000, 0);
 			Sprite(cloud, "Cloud", 200, 90).enabled = false;
-			Box(cloud, 200, 90, true, IGNORE_RAYCAST);
+			Box(cloud, 200, 90, false, IGNORE_RAYCAST);
 			clouds.clouds[i] = cloud.AddComponent<Cloud>();
 		}
-		Box(Make("CloudEdgeLeft", clouds.transform, -250, 200), 10, 600, true, IGNORE_RAYCAST);
-		Box(Make("CloudEdgeRight", clouds.transform, 250, 200), 10, 600, true, IGNORE_RAYCAST);
+		Box(Make("CloudEdgeLeft", clouds.transform, -330, 200), 10, 600, true, IGNORE_RAYCAST);
+		Box(Make("CloudEdgeRight", clouds.transform, 330, 200), 10, 600, true, IGNORE_RAYCAST);
 
 		// The player's side: city, shield, shield energy, cannon and bullets display.
 		Transform bottomPanel = Make("BottomPanel", bottom, 0, 0).transform;
@@ -286,7 +292,7 @@ public static class Scenes
 	static GameObject BulletPrefab()
 	{
 		GameObject bullet = Prefab("Bullet", "Bullet", 16, 30);
-		Box(bullet, 16, 30, false, GAMEPLAY).enabled = false;
+		Box(bullet, 16, 30, false, BULLETS).enabled = false;
 		bullet.AddComponent<Bullet>();
 		return bullet;
 	}
