@@ -100,6 +100,7 @@ public static class Scenes
 		bonusBar.invulnerable = Sprite(Make("InvulnerableIcon", bonusBar.transform, 0, 0), "Invulnerable", 60, 60);
 		bonusBar.superBullets = Sprite(Make("SuperBulletsIcon", bonusBar.transform, 80, 0), "Super Bullets", 60, 60);
 		bonusBar.doublePoints.enabled = bonusBar.invulnerable.enabled = bonusBar.superBullets.enabled = false;
+		bonuses.bonusBarDisplay = bonusBar;
 
 		// Clouds drift through four lanes; two start hidden, and the edge triggers send the next.
 		// Clouds are solid, so falling bombs pass them; the edges stand beyond where bombs fall.
@@ -195,7 +196,6 @@ public static class Scenes
 		game.enemiesController = enemies;
 		game.scoreController = score;
 		game.bonusController = bonuses;
-		bonuses.bonusBarDisplay = bonusBar;
 		game.gameOverScreen = over;
 		game.shield = shield;
 		game.shieldEnergy = energy;
