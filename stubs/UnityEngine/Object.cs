@@ -133,9 +133,7 @@ namespace UnityEngine
 
 		public void SendMessage(string methodName)
 		{
-			foreach (Component c in components.ToArray())
-				if (c is MonoBehaviour)
-					Host.Call(c, methodName);
+			Host.Send(this, methodName, null);
 		}
 
 		public static GameObject FindGameObjectWithTag(string tag)
