@@ -97,16 +97,17 @@ public class AirPlane : FlyingObject {
 		explosion = Instantiate(explosionPrefab,pos, Quaternion.identity) as GameObject; //create explosion
 		explosion.transform.parent = this.transform.parent;
 		explosion.transform.localScale = new Vector3(0.25f,0.25f);
-		explosion.GetComponent<UISpriteAnimation>().OnAnimationFinished += HandleExplostionFinished;
+		GameObject finished = explosion;
+		explosion.GetComponent<UISpriteAnimation>().OnAnimationFinished += () => HandleExplostionFinished(finished);
 		AudioCenter.PlaySound(AudioCenter.Sounds.Plane_Explodes);
 		// The destroyed event fires on every hit, whatever hitsToKill has reached.
 		InvokeOnDestroyed(this.transform.localPosition,calculatedPoints,lane,energyWorth);
 
 	}
 	
-	void HandleExplostionFinished ()
+	void HandleExplostionFinished (GameObject finished)
 	{
-		Destroy(explosion);
+		Destroy(finished);
 
 	}
 	

@@ -97,7 +97,6 @@ public class BombTarget : FlyingObject
 			explosion.transform.parent = this.transform.parent;
 			explosion.transform.localScale = new Vector3(0.25f,0.25f);
 			explosion.GetComponent<UISpriteAnimation>().OnAnimationFinished += HandleExplostionFinished;
-			AudioCenter.PlaySound(AudioCenter.Sounds.Plane_Explodes);
 			Destroy(this.gameObject);
 		}
 	}
@@ -107,9 +106,9 @@ public class BombTarget : FlyingObject
 		Destroy(explosion);
 	}
 	
-	void HandleShieldHitFinished ()
+	void HandleShieldHitFinished (GameObject finished)
 	{
-		Destroy(hitShield);
+		Destroy(finished);
 	}
 	
 	/// <summary>
@@ -127,7 +126,8 @@ public class BombTarget : FlyingObject
 		hitShield = Instantiate(hitShieldPrefab,pos, Quaternion.identity) as GameObject;
 		hitShield.transform.parent = this.transform.parent;
 		hitShield.transform.localScale = new Vector3(0.25f,0.25f);
-		hitShield.GetComponent<UISpriteAnimation>().OnAnimationFinished += HandleShieldHitFinished;
+		GameObject finished = hitShield;
+		hitShield.GetComponent<UISpriteAnimation>().OnAnimationFinished += () => HandleShieldHitFinished(finished);
 		
 
 	}

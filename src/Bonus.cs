@@ -57,8 +57,7 @@ public class Bonus : FlyingObject {
 	{
 		if(isActive)
 		{
-			// Any click on a collider named with "bonus" sets pressed on every active Bonus, not
-			// only the one clicked.
+			// Only a click on this bonus's own collider sets pressed.
 			if(Input.GetMouseButtonDown(0))
 			{
 				Ray ray = UICamera.mainCamera.ScreenPointToRay(Input.mousePosition);
@@ -67,7 +66,7 @@ public class Bonus : FlyingObject {
 				if(hit.collider != null)
 				{
 					string name = hit.collider.gameObject.name;
-					if(name.ToLower().Contains("bonus"))
+					if(name.ToLower().Contains("bonus") && hit.collider.gameObject == gameObject)
 					{
 						pressed = true;
 					}

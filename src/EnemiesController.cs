@@ -74,10 +74,6 @@ public class EnemiesController : MonoBehaviour {
 		else if (IsDoubleSpawn())
 			StartCoroutine(DoubleSpawn());
 		else SpawnRandomSide ();
-		
-		// Counted once per Spawn call, even when a trail or double spawn creates two planes or no
-		// lane was free.
-		GameParameters.EnemiesOnScreen++;
 	}
 
 	void Update() {
@@ -215,6 +211,8 @@ public class EnemiesController : MonoBehaviour {
 		GameObject tmp = null;
 
 		lanes [lane].AddEnemy ();
+		// Counted once per plane made, as each is uncounted once when destroyed or out of screen.
+		GameParameters.EnemiesOnScreen++;
 
 		float tmpWidth = 0;
 

@@ -166,10 +166,10 @@ public class GameController : MonoBehaviour {
 	IEnumerator WaveProgress () {
 		yield return new WaitForSeconds (GameParameters.WAVE_TIME);
 
-		// Blocks spawning until the wave message's timer clears the flag.
-		GameParameters.MessageDisplayed = true;
-
 		if (GameParameters.Wave < GameParameters.NUM_WAVES) {
+			// Blocks spawning until the wave message's timer clears the flag.
+			GameParameters.MessageDisplayed = true;
+
 			UpdateWave ();
 
 			StartCoroutine (WaveProgress ());

@@ -45,7 +45,7 @@ public class ScoreController : MonoBehaviour {
 
     bestScoreLabel.text = bestScore.ToString();
 
-    // A first game with no saved best always stores its score, but it is not reported online then.
+    // A first game with no saved best always stores its score and reports it online.
     if(bestScore > 0)
     {
       if(bestScore < score)
@@ -67,6 +67,7 @@ public class ScoreController : MonoBehaviour {
     {
       bestScoreLabel.text = score.ToString();
       PlayerPrefs.SetInt(HIGH_SCORE_KEY, score);
+      GameObject.FindGameObjectWithTag("PlayServices").GetComponent<PlayServicesManager>().GameEnded(score);
     }       
   }
 

@@ -56,7 +56,7 @@ public class TrailerPlane : FlyingObject {
 		}
 		else
 		{
-			Destroy (gameObject);
+			InvokeOnDestroyed(transform.localPosition, myPoints, lane, energyWorth);
 		}
 
 		// Explosion plays on every hit and removes itself after one second.

@@ -71,7 +71,8 @@ public class Zepplin : FlyingObject {
     explosion = (GameObject)Instantiate(explosionPrefab, transform.position, Quaternion.identity);
     explosion.transform.parent = transform.parent;
     explosion.transform.localScale = new Vector3(0.25f, 0.25f);
-    explosion.GetComponent<UISpriteAnimation>().OnAnimationFinished += HandleExplostionFinished;
+    GameObject finished = explosion;
+    explosion.GetComponent<UISpriteAnimation>().OnAnimationFinished += () => HandleExplostionFinished(finished);
 
     if(enterSoundSource != null)
     {
@@ -84,9 +85,9 @@ public class Zepplin : FlyingObject {
     InvokeOnDestroyed(transform.localPosition, myPoints, lane, energyWorth);     
   }
 
-  void HandleExplostionFinished ()
+  void HandleExplostionFinished (GameObject finished)
   {
-    Destroy(explosion);
+    Destroy(finished);
   }
 
   public override void OutOfScreenBounderis()

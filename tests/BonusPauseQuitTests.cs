@@ -39,6 +39,9 @@ public class BonusPauseQuitTests : Play
 
 		Find<BonusController>("Bonuses").GenerateBonus(0, CoinSpot);
 		Assert.False(Find<UISprite>("Arrow").enabled);
+		Find<BonusController>("Bonuses").GenerateBonus(1, new Vector3(200, -340));
+		Tap(Find<Bonus>("Bonus(Clone)").transform.position);
+		Assert.NotNull(GameObject.Find("Bonus(Clone)"));
 	}
 
 	static float Collect(int type, string face, string message)

@@ -75,6 +75,11 @@ public class GameTests : Play
 		}
 		Assert.Equal(1.1f, GameParameters.SpeedFactor, 3);
 		Assert.Equal(4, GameParameters.MinEnemiesOnScreen);
+
+		// Past the last wave the planes keep coming.
+		GameParameters.Wave = GameParameters.NUM_WAVES;
+		Wait(25);
+		Assert.NotNull(GameObject.Find("Airplane(Clone)"));
 	}
 
 	[Fact]
@@ -196,7 +201,7 @@ public class GameTests : Play
 		Assert.Equal("20", Text("EndScoreLabel"));
 		Assert.Equal("20", Text("BestScoreLabel"));
 		Assert.Equal(20, PlayerPrefs.GetInt("HighScore"));
-		Assert.Empty(PlayGamesPlatform.Instance.scores);
+		Assert.Equal(new long[] { 20 }, PlayGamesPlatform.Instance.scores["LEADERBOARD_ID"]);
 
 		Click("Restart");
 		Step();
@@ -207,10 +212,10 @@ public class GameTests : Play
 		EndGame();
 		Assert.Equal("30", Text("BestScoreLabel"));
 		Assert.Equal(30, PlayerPrefs.GetInt("HighScore"));
-		Assert.Equal(new long[] { 30 }, PlayGamesPlatform.Instance.scores["LEADERBOARD_ID"]);
+		Assert.Equal(new long[] { 20, 30 }, PlayGamesPlatform.Instance.scores["LEADERBOARD_ID"]);
 
 		PlayGamesPlatform.Instance.SignOut();
-		Assert.Contains("Leaderboard LEADERBOARD_ID: 30, 30", Output(() => Click("Leaderboard")));
+		Assert.Contains("Leaderboard LEADERBOARD_ID: 20, 30, 30", Output(() => Click("Leaderboard")));
 	}
 
 	[Fact]

@@ -97,6 +97,8 @@ public class SceneryTests : Play
 		StartGame();
 		GameParameters.Invulnerable = true;
 		TrailerPlane plane = Trailer(-420);
+		bool killed = false;
+		plane.OnDestroyed += (t, p, lane, energy) => killed = true;
 		Wait(1);
 		Assert.Equal(-340, plane.transform.localPosition.x, 0);
 		Assert.Equal("BombsPanel", Find<BombTarget>("Bomb(Clone)").transform.parent.name);
@@ -110,9 +112,11 @@ public class SceneryTests : Play
 		Assert.Equal(165, plane.GetComponent<BoxCollider>().center.x);
 		ParticleSystem boom = Find<ParticleSystem>("Boom(Clone)");
 		Assert.True(boom.isPlaying);
+		Assert.False(killed);
 		plane.Hit(1, plane.transform.position);
 		Step();
 		Assert.False(plane);
+		Assert.True(killed);
 		Wait(1);
 		Assert.False(boom);
 
