@@ -28,7 +28,7 @@ public class BonusController : MonoBehaviour {
 			dir++;
 		}
 		// The int Random.Range gives 0 or 1, which indexes zepplinLanes.
-		int lane = (int)Mathf.Round(Random.Range(0,2)); // 0 or 1
+		int lane = Random.Range(0,2); // 0 or 1
 		GameObject newZepplin = Instantiate(zepplinPrefab) as GameObject; // create zeppelin
 		float width = newZepplin.GetComponent<Zepplin>().GetWidth(); // save width so we can know at which X the zeppelin need to be initialized
 		newZepplin.GetComponent<FlyingObject>().OnDestroyed += OnZeppelinDestroyed;  //add event handling for when it is destroyed
@@ -53,8 +53,8 @@ public class BonusController : MonoBehaviour {
 	public void GenerateBonus(int bonusId,Vector3 position)
 	{
 		GameObject newBonus = Instantiate(bonusPrefab) as GameObject;
-		newBonus.GetComponent<Bonus>().OnCollected += new Bonus.Collected(HandleBonusCollected);
-		newBonus.GetComponent<Bonus>().OnDestroyed += new FlyingObject.Destroyed(HandleBonusDestroyed);
+		newBonus.GetComponent<Bonus>().OnCollected += HandleBonusCollected;
+		newBonus.GetComponent<Bonus>().OnDestroyed += HandleBonusDestroyed;
 		newBonus.transform.parent = this.transform.parent;
 		newBonus.transform.localScale = Vector3.one;
 		newBonus.transform.localPosition = position;

@@ -127,7 +127,7 @@ public class ShieldEnergy : MonoBehaviour {
   {
     // Integer division: a streak of 25 gives 2, so the multiplier becomes 3; streaks under 10
     // leave it unchanged.
-    int val = Mathf.FloorToInt(GameParameters.Streak/10);
+    int val = GameParameters.Streak/10;
 
     if(val > 0 && energyMultipy != (val+1))
     {
