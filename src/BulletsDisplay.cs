@@ -15,11 +15,10 @@ public class BulletsDisplay : MonoBehaviour {
 	/// </summary>
 	public BulletsDisplay()
 	{
-		SortedDictionary<int,Vector3> sortedDict = new SortedDictionary<int, Vector3>();
-		sortedDict.Add(0,new Vector3(-42,21));
-		sortedDict.Add(1,new Vector3(0,20));
-		sortedDict.Add(2,new Vector3(42,21));
-		bulletIdToXpos = sortedDict;
+		bulletIdToXpos = new SortedDictionary<int, Vector3>();
+		bulletIdToXpos.Add(0,new Vector3(-42,21));
+		bulletIdToXpos.Add(1,new Vector3(0,20));
+		bulletIdToXpos.Add(2,new Vector3(42,21));
 	}
 
 	void Start () 

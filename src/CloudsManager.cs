@@ -32,9 +32,7 @@ public class CloudsManager : MonoBehaviour {
 	}
 
 	void InitCloud(int id, float x, int lane, int direction){
-		Vector3 vec = new Vector3 (x, cloudHeight [lane]);
-
-		clouds [id].Init (vec, lane, direction);
+		clouds [id].Init (new Vector3 (x, cloudHeight [lane]), lane, direction);
 	}
 
 	void HandleOnCrossedTrigger (bool leftTrigger)

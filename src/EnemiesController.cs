@@ -246,38 +246,17 @@ public class EnemiesController : MonoBehaviour {
 	}
 
 	bool IsPlaneArmed() {
-		var done = false;
-
 		// Integer Random.Range yields 0..99, so the <= test gives chance+1 percent, e.g. a chance
 		// of 0 still arms 1 in 100.
-		float tmp = Random.Range (0, 100);
-
-		if (tmp <= chanceForBomb)
-			done = true;
-
-		return done;
+		return Random.Range (0, 100) <= chanceForBomb;
 	}
 
 	bool IsTrailSpawn(){
-		var done = false;
-
-		float tmp = Random.Range (0, 100);
-
-		if (tmp <= chanceForTrail)
-			done = true;
-
-		return done;
+		return Random.Range (0, 100) <= chanceForTrail;
 	}
 
 	bool IsDoubleSpawn(){
-		var done = false;
-
-		float tmp = Random.Range (0, 100);
-
-		if (tmp <= chanceForDoubleSpawn)
-			done = true;
-
-		return done;
+		return Random.Range (0, 100) <= chanceForDoubleSpawn;
 	}
 
 	IEnumerator CreateTrail(int num){

@@ -225,9 +225,7 @@ public class GameController : MonoBehaviour {
 	}
 
 	void DisplayWaveMessage() {
-		int tmp = GameParameters.Wave + 1;
-
-		displayWave.DisplayMsg ("WAVE " + tmp);
+		displayWave.DisplayMsg ("WAVE " + (GameParameters.Wave + 1));
 	}
 
 	void HandleOnEnemyDestroyed (Vector3 position, int points, float energy) {

@@ -76,8 +76,7 @@ public class ShieldEnergy : MonoBehaviour {
   // updates shield energy by amount
   public void UpdateEnergy(float updateBy)
   {
-    float t = targetValue;
-    targetValue = Mathf.Clamp(t + updateBy, 0.0f, 1.0f);
+    targetValue = Mathf.Clamp(targetValue + updateBy, 0.0f, 1.0f);
   }
 	
   // updates shield energy as per the type of hit
