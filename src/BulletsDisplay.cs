@@ -7,7 +7,7 @@ public class BulletsDisplay : MonoBehaviour {
 	
 	private List<UISprite> bullets;
 	private int bulletsCounter;
-	private SortedDictionary<int, Vector3> bulletIdToXpos;
+	private SortedDictionary<int, Vector3> bulletIdToPos;
 	
 	/// <summary>
 	/// The positions are filled in the constructor and only cover indices 0 to 2, so more than
@@ -15,10 +15,10 @@ public class BulletsDisplay : MonoBehaviour {
 	/// </summary>
 	public BulletsDisplay()
 	{
-		bulletIdToXpos = new SortedDictionary<int, Vector3>();
-		bulletIdToXpos.Add(0,new Vector3(-42,21));
-		bulletIdToXpos.Add(1,new Vector3(0,20));
-		bulletIdToXpos.Add(2,new Vector3(42,21));
+		bulletIdToPos = new SortedDictionary<int, Vector3>();
+		bulletIdToPos.Add(0,new Vector3(-42,21));
+		bulletIdToPos.Add(1,new Vector3(0,20));
+		bulletIdToPos.Add(2,new Vector3(42,21));
 	}
 
 	void Start () 
@@ -38,7 +38,7 @@ public class BulletsDisplay : MonoBehaviour {
 		newBullet.transform.parent = this.transform.parent;
 		newBullet.transform.localScale = Vector3.one;
 		UISprite bg = newBullet.GetComponent<UISprite>();
-		newBullet.transform.localPosition = bulletIdToXpos[index];
+		newBullet.transform.localPosition = bulletIdToPos[index];
 		bullets.Insert(index,bg);
 	}
 

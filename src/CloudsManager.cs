@@ -63,20 +63,20 @@ public class CloudsManager : MonoBehaviour {
 	/// </summary>
 	int GetFreeLane(){
 		bool done = false;
-		int tmp = -1;
+		int freeLane = -1;
 
 		while (!done) {
 			int l = Random.Range (0, availableLanes.Length);
 
 			if (availableLanes [l]) {
-				tmp = l;
+				freeLane = l;
 				done = true;
 			}
 		}
 
-		availableLanes [tmp] = false;
+		availableLanes [freeLane] = false;
 
-		return tmp;
+		return freeLane;
 	}
 
 	/// <summary>
@@ -85,17 +85,17 @@ public class CloudsManager : MonoBehaviour {
 	int GetFreeCloud(){
 		bool done = false;
 
-		int tmp = -1;
+		int freeCloud = -1;
 
 		while (!done) {
-			int l = Random.Range (0, clouds.Length);
+			int id = Random.Range (0, clouds.Length);
 
-			if (!clouds [l].IsVisible) {
-				tmp = l;
+			if (!clouds [id].IsVisible) {
+				freeCloud = id;
 				done = true;
 			}
 		}
 
-		return tmp;
+		return freeCloud;
 	}
 }

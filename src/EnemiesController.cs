@@ -43,11 +43,11 @@ public class EnemiesController : MonoBehaviour {
 		
 		// Lanes start three height units down and are spaced 1.75 units apart, e.g. with a unit of
 		// 100 they sit at -300, -475, -650, -825.
-		float tmpHeightUnit = ScreenParameters.GetHeightUnit ();
+		float heightUnit = ScreenParameters.GetHeightUnit ();
 
-		float y1 = tmpHeightUnit * 3f;
+		float y1 = heightUnit * 3f;
 
-		float deltaY = tmpHeightUnit * 1.75f;
+		float deltaY = heightUnit * 1.75f;
 
 		for (int i = 0; i < NUM_LANES; i++) {
 			lanesHeight [i] = -(y1 + deltaY * i);
@@ -170,7 +170,7 @@ public class EnemiesController : MonoBehaviour {
 
 	int GetFreeLane(){
 		bool done = false;
-		int tmp = -1;
+		int freeLane = -1;
 
 		// Gives up after 30 random tries and returns -1 when no fully empty lane turns up.
 		for (int i = 0; i < 30 && !done; i++) {
@@ -179,12 +179,12 @@ public class EnemiesController : MonoBehaviour {
 			done = lanes [l].IsFree ();
 
 			if (done) {
-				tmp = l;
+				freeLane = l;
 				break;
 			}
 		}
 
-		return tmp;
+		return freeLane;
 	}
 
 	void SpawnRandomSide(){
@@ -208,41 +208,41 @@ public class EnemiesController : MonoBehaviour {
 	}
 
 	void CreateEnemy(GameParameters.EnemyTypes type, int lane, float height, int direction){
-		GameObject tmp = null;
+		GameObject enemy = null;
 
 		lanes [lane].AddEnemy ();
 		// Counted once per plane made, as each is uncounted once when destroyed or out of screen.
 		GameParameters.EnemiesOnScreen++;
 
-		float tmpWidth = 0;
+		float enemyWidth = 0;
 
 		switch (type) {
 		case GameParameters.EnemyTypes.Airplane:
-			tmp = Instantiate (airplanePrefab) as GameObject;
+			enemy = Instantiate (airplanePrefab) as GameObject;
 
-			tmpWidth = tmp.GetComponent<AirPlane>().GetWidth();
+			enemyWidth = enemy.GetComponent<AirPlane>().GetWidth();
 
-			tmp.GetComponent<AirPlane>().Init(direction, lane, IsPlaneArmed());
+			enemy.GetComponent<AirPlane>().Init(direction, lane, IsPlaneArmed());
 
 			break;
 		}
 
-		float tmpR = 0;
+		float rotationY = 0;
 
 		if (direction == -1)
-			tmpR = -180;
+			rotationY = -180;
 
-		tmp.GetComponent<FlyingObject> ().OnDestroyed += HandleOnDestroyed;
-		tmp.GetComponent<FlyingObject> ().OnOutOfScreen += OnOutOfScreen;
+		enemy.GetComponent<FlyingObject> ().OnDestroyed += HandleOnDestroyed;
+		enemy.GetComponent<FlyingObject> ().OnOutOfScreen += HandleOnOutOfScreen;
 
-		tmp.transform.parent = transform.parent;
-		tmp.transform.localScale = Vector3.one;
+		enemy.transform.parent = transform.parent;
+		enemy.transform.localScale = Vector3.one;
 
-		tmp.transform.localRotation = Quaternion.Euler (new Vector3(0, tmpR, 0));
+		enemy.transform.localRotation = Quaternion.Euler (new Vector3(0, rotationY, 0));
 
 		// Starts the plane half its width beyond the edge it enters from; the sign of direction
 		// picks the side.
-		tmp.transform.localPosition = new Vector3 (direction * (ScreenParameters.GetLeftX () - tmpWidth/2), height);
+		enemy.transform.localPosition = new Vector3 (direction * (ScreenParameters.GetLeftX () - enemyWidth/2), height);
 	}
 
 	bool IsPlaneArmed() {
@@ -291,7 +291,7 @@ public class EnemiesController : MonoBehaviour {
 		OnEnemyDestroyed (transform.position, points, energy);
 	}
 
-	void OnOutOfScreen (Transform transform, int lane)
+	void HandleOnOutOfScreen (Transform transform, int lane)
 	{
 		lanes [lane].RemoveEnemy ();
 
