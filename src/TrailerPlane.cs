@@ -16,7 +16,6 @@ public class TrailerPlane : FlyingObject {
 		myWidth = 120.0f; 
 		speed = 80.0f;		
 		direction = dir;
-		direction = dir;
 		isActive = true;
 	}
 	
